@@ -31,7 +31,7 @@ namespace Velsavex.Security {
 
 			//初期化ベクトルとキーを生成し、暗号化アルゴリズムにセットする
 			des.Key = GenerateKey(key, des.Key.Length);
-			des.IV = GenerateKey(key, des.IV.Length);
+			des.IV = GenerateIV(key, des.IV.Length);
 
 			//暗号化するために、文字列をbyte配列に変換する（Unicodeで処理する場合）
 			byte[] keys = Encoding.Unicode.GetBytes(password);
@@ -69,7 +69,7 @@ namespace Velsavex.Security {
 
 			//初期化ベクトルとキーを生成し、暗号化アルゴリズムにセットする
 			des.Key = GenerateKey(key, des.Key.Length);
-			des.IV = GenerateKey(key, des.IV.Length);
+			des.IV = GenerateIV(key, des.IV.Length);
 
 			//復号化された値を書き出すためのメモリストリームを用意する
 			MemoryStream mStream = new MemoryStream();
