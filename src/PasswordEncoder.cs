@@ -27,7 +27,7 @@ namespace Velsavex.Security {
 
 		public static byte[] Encrypt(string password, string key) {
 			//暗号化アルゴリズム（TripleDES）の取得
-			TripleDESCryptoServiceProvider des = new TripleDESCryptoServiceProvider() ;
+			using TripleDESCryptoServiceProvider des = new TripleDESCryptoServiceProvider() ;
 
 			//初期化ベクトルとキーを生成し、暗号化アルゴリズムにセットする
 			des.Key = GenerateKey(key, des.Key.Length);
@@ -41,8 +41,9 @@ namespace Velsavex.Security {
 	
 			//メモリストリームに暗号化するための「クリプトストリーム」を追加する。
 			//クリプトストリームを経由して、暗号化したい値がメモリストリームに送られる。
+			using ICryptoTransform transform = des.CreateEncryptor(des.Key, des.IV);
 			CryptoStream cStream = new CryptoStream(mStream,
-				des.CreateEncryptor(des.Key, des.IV),
+				transform,
 				CryptoStreamMode.Write);
 
 			//クリプトストリーム経由でメモリストリームに、暗号化したい文字列から作成したbyte配列を書き出す
@@ -65,19 +66,20 @@ namespace Velsavex.Security {
 
 		public static string Decrypt(byte[] source, string key) {
 			//暗号化アルゴリズム（TripleDES）の取得
-			TripleDESCryptoServiceProvider des = new TripleDESCryptoServiceProvider() ;
+			using TripleDESCryptoServiceProvider des = new TripleDESCryptoServiceProvider() ;
 
 			//初期化ベクトルとキーを生成し、暗号化アルゴリズムにセットする
 			des.Key = GenerateKey(key, des.Key.Length);
 			des.IV = GenerateIV(key, des.IV.Length);
 
 			//復号化された値を書き出すためのメモリストリームを用意する
-			MemoryStream mStream = new MemoryStream();
+			using MemoryStream mStream = new MemoryStream();
 	
 			//メモリストリームに復号化するための「クリプトストリーム」を追加する。
 			//クリプトストリームを経由して、復号化したい値がメモリストリームに送られる。
+			using ICryptoTransform transform = des.CreateDecryptor(des.Key, des.IV);
 			CryptoStream cStream = new CryptoStream(mStream,
-				des.CreateDecryptor(des.Key, des.IV),
+				transform,
 				CryptoStreamMode.Write);
 
 			//クリプトストリーム経由でメモリストリームに、復号化したいbyte配列を書き出す
