@@ -34,7 +34,7 @@ namespace Velsavex.Security {
 			des.IV = GenerateIV(key, des.IV.Length);
 
 			//暗号化するために、文字列をbyte配列に変換する（Unicodeで処理する場合）
-			byte[] keys = Encoding.Unicode.GetBytes(password);
+			byte[] passwordBytes = Encoding.Unicode.GetBytes(password);
 
 			//暗号化された値を書き出すためのメモリストリームを用意する
 			MemoryStream mStream = new MemoryStream();
@@ -47,7 +47,7 @@ namespace Velsavex.Security {
 				CryptoStreamMode.Write);
 
 			//クリプトストリーム経由でメモリストリームに、暗号化したい文字列から作成したbyte配列を書き出す
-			cStream.Write(keys, 0, keys.Length);
+			cStream.Write(passwordBytes, 0, passwordBytes.Length);
 
 			//クリプトストリームを閉じ
 			//これにより、暗号化した文字がメモリストリームに流し込まれる。
@@ -56,12 +56,12 @@ namespace Velsavex.Security {
 
 			//メモリストリームから、暗号化された値を含むbyte配列を取得する
 			//これが、暗号化して得られた文字データになる。
-			byte[] encKeys = mStream.ToArray();
+			byte[] encrypted = mStream.ToArray();
 
 			//メモリストリームを閉じる
 			mStream.Close();
 
-			return encKeys;
+			return encrypted;
 		}
 
 		public static string Decrypt(byte[] source, string key) {
@@ -92,13 +92,13 @@ namespace Velsavex.Security {
 
 			//メモリストリームから、復号化された値を含むbyte配列を取得する
 			//これが、復号化して得られた文字データになる。
-			byte[] source2 = mStream.ToArray();
+			byte[] decrypted = mStream.ToArray();
 
 			//メモリストリームを閉じる
 			mStream.Close();
 
 			//byte配列からstringに変換する
-			return Encoding.Unicode.GetString(source2);
+			return Encoding.Unicode.GetString(decrypted);
 		}
 	}
 }
